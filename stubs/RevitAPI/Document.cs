@@ -55,7 +55,7 @@ namespace Autodesk.Revit.DB
     public class Element
     {
         public ElementId Id { get; internal set; }
-        public Document Document { get; internal set; }
+        internal Document Document { get; set; }
         public virtual string Name => GetType().Name;
         public virtual Location Location => null;
         internal virtual BuiltInCategory Category => BuiltInCategory.INVALID;
@@ -189,16 +189,15 @@ namespace Autodesk.Revit.DB
     public class Transaction : IDisposable
     {
         public Transaction(Document document, string name) { }
-        public void Start() { }
         public void Start(string name) { }
         public void Commit() { }
         public void RollBack() { }
         public void Dispose() { }
     }
 
-    public enum FailureSeverity { Warning, Error }
+    public enum FailureSeverity { Warning }
 
-    public enum FailureProcessingResult { Continue, ProceedWithCommit, ProceedWithRollBack }
+    public enum FailureProcessingResult { Continue }
 
     public class FailureMessageAccessor
     {

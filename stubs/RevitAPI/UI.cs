@@ -7,13 +7,12 @@ using Autodesk.Revit.DB;
 
 namespace Autodesk.Revit.Attributes
 {
-    public enum TransactionMode { Manual, ReadOnly }
+    public enum TransactionMode { Manual }
 
     [AttributeUsage(AttributeTargets.Class)]
     public class TransactionAttribute : Attribute
     {
-        public TransactionAttribute(TransactionMode mode) { Mode = mode; }
-        public TransactionMode Mode { get; }
+        public TransactionAttribute(TransactionMode mode) { }
     }
 }
 
@@ -24,7 +23,7 @@ namespace Autodesk.Revit.ApplicationServices
 
 namespace Autodesk.Revit.UI
 {
-    public enum Result { Succeeded, Failed, Cancelled }
+    public enum Result { Succeeded, Failed }
 
     public interface IExternalCommand
     {
@@ -57,7 +56,7 @@ namespace Autodesk.Revit.UI
         public UIApplication Application { get; }
     }
 
-    public enum TaskDialogCommonButtons { None, Ok, Yes, No, Cancel }
+    public enum TaskDialogCommonButtons { Ok }
 
     public static class TaskDialog
     {

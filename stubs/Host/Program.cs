@@ -2,6 +2,7 @@
 // the command line, lists its elements, runs the Topo Shaper command as Revit does when its button is
 // pressed, then prints the result and the topography's points.
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using Autodesk.Revit.DB;
@@ -40,8 +41,9 @@ namespace Host
             Console.WriteLine("Result: " + result + (message.Length > 0 ? " (" + message + ")" : ""));
             foreach (TopographySurface topo in doc.Elements.OfType<TopographySurface>())
             {
-                Console.WriteLine("Topography " + topo.Id + ": " + topo.GetPoints().Count + " points");
-                foreach (XYZ p in topo.GetPoints())
+                IList<XYZ> points = topo.GetPoints();
+                Console.WriteLine("Topography " + topo.Id + ": " + points.Count + " points");
+                foreach (XYZ p in points)
                     Console.WriteLine("  " + p);
             }
             return result;

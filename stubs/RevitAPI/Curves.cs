@@ -63,12 +63,14 @@ namespace Autodesk.Revit.DB
 
         public IntersectionResult Project(XYZ point)
         {
-            double t = Enumerable.Range(0, Segments * 32 + 1).Select(i => start + (end - start) * i / (Segments * 32))
-                .OrderBy(p => Distance(Evaluate(p), point)).First();
+            int n = Segments * 32;
+            double t = Enumerable.Range(0, n + 1).Select(i => ParameterAt(i, n)).OrderBy(p => Distance(Evaluate(p), point)).First();
             return new IntersectionResult { Parameter = t };
         }
 
-        IList<XYZ> Sample(int n) => Enumerable.Range(0, n + 1).Select(i => Evaluate(start + (end - start) * i / n)).ToList();
+        double ParameterAt(int i, int n) => start + (end - start) * i / n;
+
+        IList<XYZ> Sample(int n) => Enumerable.Range(0, n + 1).Select(i => Evaluate(ParameterAt(i, n))).ToList();
 
         internal static XYZ Lerp(XYZ a, XYZ b, double f) => new XYZ(a.X + f * (b.X - a.X), a.Y + f * (b.Y - a.Y), a.Z + f * (b.Z - a.Z));
 

@@ -400,8 +400,9 @@ namespace Dravora
                         LoadAppSettings();
 
                         // Parsed with the invariant culture because it was saved from the textbox
-                        // in that format, so a decimal point reads the same in every locale.
-                        double myDist = double.Parse(Dravora.Properties.Settings.Default.Distance, CultureInfo.InvariantCulture);
+                        // in that format, so a decimal point reads the same in every locale; a
+                        // decimal comma reads as a point, and a stored non-number reads as 0.
+                        double.TryParse(Dravora.Properties.Settings.Default.Distance.Replace(',', '.'), NumberStyles.Float, CultureInfo.InvariantCulture, out double myDist);
 
                         // The stored distance is reused only if it still fits the current
                         // selection. The shortest length is converted to display units and rounded
@@ -449,7 +450,8 @@ namespace Dravora
 
                             if (form.rbtByDistance.Checked == true)
                             {
-                                divideByDistance = double.Parse(form.txtDistance.Text, CultureInfo.InvariantCulture);
+                                // A decimal comma reads as a point; a non-number reads as 0.
+                                double.TryParse(form.txtDistance.Text.Replace(',', '.'), NumberStyles.Float, CultureInfo.InvariantCulture, out divideByDistance);
 
                                 // The distance is typed in display units, while curve lengths are
                                 // in internal feet. In millimetres the factor is 304.8, so 1000 mm
@@ -458,9 +460,9 @@ namespace Dravora
 
 
                                 // The spacing may not exceed the shortest selected curve;
-                                // otherwise that curve would only get its two endpoints. Zero or
-                                // negative input falls back to the shortest length too, which also
-                                // avoids dividing by zero.
+                                // otherwise that curve would only get its two endpoints. Zero,
+                                // negative or non-number input falls back to the shortest length
+                                // too, which also avoids dividing by zero.
                                 if (divideByDistance <= 0 || divideByDistance > shortestLine)
                                     divideByDistance = shortestLine;
                             }
@@ -795,30 +797,33 @@ namespace Dravora
 
                             // Topography points can only be added inside an edit scope on this
                             // surface. The transaction opened inside it holds AddPoints, and the
-                            // scope is committed after the transaction is closed.
-                            TopographyEditScope scope = new TopographyEditScope(doc, "Topography Shaping");
-                            scope.Start(topo.Id);
-
-                            // Enclose all modifications within a single transaction
-                            trans.Start("topo");
-
-                            //Setting new fross section points
-                            if (pointsList.Count > 0)
+                            // scope is committed after the transaction is closed; if an error
+                            // leaves the block first, disposing the scope cancels it.
+                            using (TopographyEditScope scope = new TopographyEditScope(doc, "Topography Shaping"))
                             {
-                                topo.AddPoints(pointsList);
-                                trans.Commit();
-                            }
-                            else
-                            {
-                                // With nothing to add the transaction is rolled back, but the
-                                // scope is still committed below so it is not left open.
-                                trans.RollBack();
-                            }
+                                scope.Start(topo.Id);
 
-                            MyFailureProcessor preproc = new MyFailureProcessor();
-                            // The failure preprocessor handles warnings raised when the edited
-                            // surface is regenerated on commit.
-                            scope.Commit(preproc);
+                                // Enclose all modifications within a single transaction
+                                trans.Start("topo");
+
+                                //Setting new fross section points
+                                if (pointsList.Count > 0)
+                                {
+                                    topo.AddPoints(pointsList);
+                                    trans.Commit();
+                                }
+                                else
+                                {
+                                    // With nothing to add the transaction is rolled back, but the
+                                    // scope is still committed below so it is not left open.
+                                    trans.RollBack();
+                                }
+
+                                MyFailureProcessor preproc = new MyFailureProcessor();
+                                // The failure preprocessor handles warnings raised when the edited
+                                // surface is regenerated on commit.
+                                scope.Commit(preproc);
+                            }
 
 
                         }
@@ -912,10 +917,9 @@ namespace Dravora
                 }
 
 
-                // Folder of the model, taken by removing the title plus the four characters of
-                // ".rvt" from the full path. This assumes the title has no extension and the file
-                // ends in .rvt.
-                path = doc.PathName.Substring(0, (doc.PathName.Length - doc.Title.Length - 4));
+                // Folder of the model, taken by removing the file name from the full path, so a
+                // title shown with or without ".rvt" gives the same folder.
+                path = doc.PathName.Substring(0, (doc.PathName.Length - Path.GetFileName(doc.PathName).Length));
 
                 string fullPath = path + filename;
 

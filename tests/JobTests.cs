@@ -153,16 +153,17 @@ public class JobTests : IDisposable
             Modify(form);
         };
 
-        Run spaced = Execute(model, "2 3\n\n", byDistance("600"));
-        Run zero = Execute(model, "2 3\n\n", byDistance("0"));
+        Run spaced = Execute(model, "2 3\n\n", byDistance("600,5"));
         Run notANumber = Execute(model, "2 3\n\n", byDistance("abc"));
+        string next = null;
+        Execute(model, "2 3\n\n", form => { next = form.txtDistance.Text; form.Close(); });
 
-        // 600 mm is 1.97 ft: 6 points on the 10 ft line, 3 on the 5 ft one; 0 takes the 5 ft spacing.
+        // 600,5 mm is 1.97 ft: 6 points on the 10 ft line, 3 on the 5 ft one; a non-number takes
+        // the 5 ft spacing, and the next run offers that spacing again.
         Assert.Equal(9, spaced.Added(1, 4).Count);
-        Assert.Equal(5, zero.Added(1, 4).Count);
-        Assert.Equal(Result.Failed, notANumber.Result);
-        Assert.Contains("[ERROR 1]", notANumber.Output);
-        Assert.Empty(notANumber.Added(1, 4));
+        Assert.Equal(Result.Succeeded, notANumber.Result);
+        Assert.Equal(5, notANumber.Added(1, 4).Count);
+        Assert.Equal("1524", next);
     }
 
     [Theory]
@@ -189,7 +190,7 @@ public class JobTests : IDisposable
         string label = null;
         try
         {
-            Execute("topography 10,0,0 0,-10,0 0,0,10\nline 1,1,1 2,2,2\n", "2\n\n", form =>
+            Execute("title site.rvt\ntopography 10,0,0 0,-10,0 0,0,10\nline 1,1,1 2,2,2\n", "2\n\n", form =>
             {
                 form.btnSaveAs.PerformClick();
                 form.toolStripStatusLabel1.PerformClick();
@@ -223,7 +224,7 @@ public class JobTests : IDisposable
         {
             form.numNumberOfPoints.Value = 7;
             form.rbtByDistance.Checked = true;
-            form.txtDistance.Text = "2.5";
+            form.txtDistance.Text = "2,5";
             Modify(form);
         });
         object[] again = null, shorter = null;

@@ -2,6 +2,7 @@
 // from a plain-text model, one element a line, ids given in line order from 1; coordinates in feet:
 //   units DUT_MILLIMETERS            the model's length display unit (default DUT_DECIMAL_FEET)
 //   unsaved                          the model was never saved (PathName is empty)
+//   title site.rvt                   the title as Revit shows it (default: the file name without .rvt)
 //   topography x,y,z x,y,z ...       a topography surface and its points
 //   line x,y,z x,y,z                 a model line
 //   arc x,y,z radius fromDeg toDeg   a model arc around a centre; circle x,y,z radius: a closed loop
@@ -107,6 +108,7 @@ namespace Autodesk.Revit.DB
                 if (w.Length == 0 || w[0].StartsWith("#")) continue;
                 if (w[0] == "units") { displayUnits = (DisplayUnitType)Enum.Parse(typeof(DisplayUnitType), w[1]); continue; }
                 if (w[0] == "unsaved") { PathName = ""; continue; }
+                if (w[0] == "title") { Title = w[1]; continue; }
                 XYZ[] pts = w.Skip(1).Where(s => s.Contains(",")).Select(ParsePoint).ToArray();
                 double[] num = w.Skip(1).Where(s => !s.Contains(",")).Select(s => double.Parse(s, CultureInfo.InvariantCulture)).ToArray();
                 double from = num.Length > 2 ? num[num.Length - 2] * Math.PI / 180 : 0, to = num.Length > 2 ? num[num.Length - 1] * Math.PI / 180 : 2 * Math.PI;
@@ -248,7 +250,7 @@ namespace Autodesk.Revit.DB.Architecture
         }
     }
 
-    public class TopographyEditScope
+    public class TopographyEditScope : IDisposable
     {
         readonly Document document;
 
@@ -266,6 +268,13 @@ namespace Autodesk.Revit.DB.Architecture
             preprocessor.PreprocessFailures(new FailuresAccessor(document));
             foreach (FailureMessageAccessor failure in document.Failures)
                 Console.WriteLine("Warning: " + failure.GetDescriptionText());
+            document.Failures.Clear();
+            document.TopographyEditing = false;
+        }
+
+        /// <summary>A scope still open is cancelled: its warnings are dropped and editing ends.</summary>
+        public void Dispose()
+        {
             document.Failures.Clear();
             document.TopographyEditing = false;
         }

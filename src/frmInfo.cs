@@ -98,7 +98,7 @@ namespace Dravora
             this.linkDravora.TabIndex = 4;
             this.linkDravora.TabStop = true;
             this.linkDravora.Text = "www.vendor.example";
-            this.linkDravora.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.linkLabel1_LinkClicked);
+            this.linkDravora.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.linkDravora_LinkClicked);
             // 
             // linkDravoraEmail
             // 
@@ -110,7 +110,7 @@ namespace Dravora
             this.linkDravoraEmail.TabIndex = 5;
             this.linkDravoraEmail.TabStop = true;
             this.linkDravoraEmail.Text = "info@vendor.example";
-            this.linkDravoraEmail.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.linkLabel2_LinkClicked);
+            this.linkDravoraEmail.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.linkDravoraEmail_LinkClicked);
             // 
             // lblAuthor
             // 
@@ -141,7 +141,7 @@ namespace Dravora
             this.linkLinkedIN.TabIndex = 8;
             this.linkLinkedIN.TabStop = true;
             this.linkLinkedIN.Text = "Contact author on LinkedIN";
-            this.linkLinkedIN.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.linkLabel3_LinkClicked);
+            this.linkLinkedIN.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.linkLinkedIN_LinkClicked);
             // 
             // lblVersionNumber
             // 
@@ -175,7 +175,7 @@ namespace Dravora
             this.linkInfoLinkedin.TabIndex = 13;
             this.linkInfoLinkedin.TabStop = true;
             this.linkInfoLinkedin.Text = "Linkedin";
-            this.linkInfoLinkedin.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.linkLabel1_LinkClicked_1);
+            this.linkInfoLinkedin.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.linkInfoLinkedin_LinkClicked);
             // 
             // label1
             // 
@@ -196,7 +196,7 @@ namespace Dravora
             this.linkInfoTwitter.TabIndex = 15;
             this.linkInfoTwitter.TabStop = true;
             this.linkInfoTwitter.Text = "twitter";
-            this.linkInfoTwitter.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.linkInfoFacebook_LinkClicked);
+            this.linkInfoTwitter.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.linkInfoTwitter_LinkClicked);
             // 
             // linkInfoFacebook
             // 
@@ -208,7 +208,7 @@ namespace Dravora
             this.linkInfoFacebook.TabIndex = 16;
             this.linkInfoFacebook.TabStop = true;
             this.linkInfoFacebook.Text = "facebook";
-            this.linkInfoFacebook.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.linkInfoFacebook_LinkClicked_1);
+            this.linkInfoFacebook.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.linkInfoFacebook_LinkClicked);
             // 
             // frmInfo
             // 
@@ -256,20 +256,20 @@ namespace Dravora
         }
 
         // Click in link label "linkDravora" - opens the website
-        private void linkLabel1_LinkClicked(object sender, System.Windows.Forms.LinkLabelLinkClickedEventArgs e)
+        private void linkDravora_LinkClicked(object sender, System.Windows.Forms.LinkLabelLinkClickedEventArgs e)
         {
             Process.Start("https://www.vendor.example/");
         }
 
         // Click in link label "linkDravoraEmail" - 
-        private void linkLabel2_LinkClicked(object sender, System.Windows.Forms.LinkLabelLinkClickedEventArgs e)
+        private void linkDravoraEmail_LinkClicked(object sender, System.Windows.Forms.LinkLabelLinkClickedEventArgs e)
         {
             // The mailto: URI opens the default mail client with the address filled in.
             Process.Start("mailto:info@vendor.example");
         }
 
         // Click in link label "linkLinkedIN" - 
-        private void linkLabel3_LinkClicked(object sender, System.Windows.Forms.LinkLabelLinkClickedEventArgs e)
+        private void linkLinkedIN_LinkClicked(object sender, System.Windows.Forms.LinkLabelLinkClickedEventArgs e)
         {
             Process.Start("https://www.linkedin.com/in/exampleauthor/");
         }
@@ -305,15 +305,15 @@ namespace Dravora
         /// Handler for linkInfoLinkedin. It opens the company page, not the author page behind
         /// linkLinkedIN.
         /// </summary>
-        private void linkLabel1_LinkClicked_1(object sender, LinkLabelLinkClickedEventArgs e)
+        private void linkInfoLinkedin_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
             Process.Start("https://www.linkedin.com/company/examplevendor/");
         }
 
         /// <summary>
-        /// Despite its name, this is wired to linkInfoTwitter and opens the Twitter page.
+        /// Handler for linkInfoTwitter.
         /// </summary>
-        private void linkInfoFacebook_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
+        private void linkInfoTwitter_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
             Process.Start("https://twitter.com/examplevendor");
         }
@@ -321,7 +321,7 @@ namespace Dravora
         /// <summary>
         /// Handler for linkInfoFacebook.
         /// </summary>
-        private void linkInfoFacebook_LinkClicked_1(object sender, LinkLabelLinkClickedEventArgs e)
+        private void linkInfoFacebook_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
             Process.Start("https://www.facebook.com/examplevendor/");
         }

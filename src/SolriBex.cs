@@ -83,7 +83,7 @@ namespace Dravora
 
 
             int count = 0;
-            int countBoundedCurves = 0;
+            int countUnboundedCurves = 0;
             bool bAllCurvesAreClosedLoops = false;
 
             FilteredElementCollector mylines = new FilteredElementCollector(doc, doc.ActiveView.Id).WherePasses(new ElementClassFilter(typeof(CurveElement)));
@@ -95,7 +95,7 @@ namespace Dravora
                     count++;
 
                     if (myline.Curve.IsBound == false)
-                        countBoundedCurves++;
+                        countUnboundedCurves++;
  
                 }
 
@@ -103,8 +103,8 @@ namespace Dravora
             }
 
             // All curves are loops only when every curve seen is unbounded and at least one
-            // exists. countBoundedCurves actually counts the unbounded ones.
-            if ((count > 0) && (count == countBoundedCurves))
+            // exists.
+            if ((count > 0) && (count == countUnboundedCurves))
                 bAllCurvesAreClosedLoops = true;
 
 

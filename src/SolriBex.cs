@@ -575,7 +575,7 @@ namespace Dravora
                                             // points and 10 divisions the step is 4, so indices 0,
                                             // 4, 8 ... 40 are taken and the last point is added
                                             // after the loop.
-                                            stepDiv = (int)Math.Round((double)((double)(listArcPoints.Count - 2) / (double)numDiv));
+                                            stepDiv = (int)Math.Round((double)(listArcPoints.Count - 2) / numDiv);
 
                                             // With fewer tessellated points than divisions the
                                             // ratio rounds to 0, and a step of 0 would never
@@ -646,7 +646,7 @@ namespace Dravora
                                             if (listPoints.Count < numberOfdivisions)
                                                 numDiv = listPoints.Count;
 
-                                            stepDiv = (int)Math.Round((double)((double)(listPoints.Count - 2) / (double)numDiv));
+                                            stepDiv = (int)Math.Round((double)(listPoints.Count - 2) / numDiv);
 
                                             if (stepDiv < 1)
                                                 stepDiv = 1;
@@ -705,7 +705,7 @@ namespace Dravora
                                             if (listPoints.Count < numberOfdivisions)
                                                 numDiv = listPoints.Count;
 
-                                            stepDiv = (int)Math.Round((double)((double)(listPoints.Count - 2) / (double)numDiv));
+                                            stepDiv = (int)Math.Round((double)(listPoints.Count - 2) / numDiv);
 
                                             if (stepDiv < 1)
                                                 stepDiv = 1;
@@ -763,7 +763,7 @@ namespace Dravora
                                             if (listPoints.Count < numberOfdivisions)
                                                 numDiv = listPoints.Count;
 
-                                            stepDiv = (int)Math.Round((double)((double)(listPoints.Count - 2) / (double)numDiv));
+                                            stepDiv = (int)Math.Round((double)(listPoints.Count - 2) / numDiv);
 
                                             if (stepDiv < 1)
                                                 stepDiv = 1;
@@ -885,7 +885,7 @@ namespace Dravora
                 string textFromTxt = "";
                 string delimiter = ",";
 
-                string mytitle = doc.Title.ToString().Trim();
+                string mytitle = doc.Title.Trim();
 
                 // A title may end in .rvt; it is removed so the CSV name does not carry it.
                 if (mytitle.Length > 4)

@@ -64,7 +64,6 @@ namespace Dravora
 
             UIdoc = commandData.Application.ActiveUIDocument;
             doc = UIdoc.Document;
-            Autodesk.Revit.ApplicationServices.Application app = commandData.Application.Application;
 
             SelectUnitTypeAndSymbol();
 
@@ -532,11 +531,6 @@ namespace Dravora
 
                                     if (marc.GeometryCurve.IsBound == true)
                                     {
-                                        XYZ pt0 = marc.GeometryCurve.GetEndPoint(0);
-                                        XYZ pt1 = marc.GeometryCurve.GetEndPoint(1);
-
-
-
                                         IList<XYZ> listArcPoints = marc.GeometryCurve.Tessellate();
 
                                         if (listArcPoints.Count > 0)
@@ -591,8 +585,7 @@ namespace Dravora
                                             {
                                                 if ((i < (listArcPoints.Count -1)))
                                                 {
-                                                    XYZ ispt = listArcPoints[i];
-                                                    points.Add(ispt);
+                                                    points.Add(listArcPoints[i]);
                                                 }
                                                 
                                             }
@@ -611,11 +604,6 @@ namespace Dravora
 
                                     if (marc.GeometryCurve.IsBound == true)
                                     {
-                                        XYZ pt0 = marc.GeometryCurve.GetEndPoint(0);
-                                        XYZ pt1 = marc.GeometryCurve.GetEndPoint(1);
-
-
-
                                         IList<XYZ> listPoints = marc.GeometryCurve.Tessellate();
 
                                         if (listPoints.Count > 0)
@@ -655,8 +643,7 @@ namespace Dravora
                                             {
                                                 if ((i < (listPoints.Count - 1)))
                                                 {
-                                                    XYZ ispt = listPoints[i];
-                                                    points.Add(ispt);
+                                                    points.Add(listPoints[i]);
                                                 }
                                             }
 
@@ -672,10 +659,6 @@ namespace Dravora
 
                                     if (marc.GeometryCurve.IsBound == true)
                                     {
-                                        XYZ pt0 = marc.GeometryCurve.GetEndPoint(0);
-                                        XYZ pt1 = marc.GeometryCurve.GetEndPoint(1);
-
-
                                         IList<XYZ> listPoints = marc.GeometryCurve.Tessellate();
 
                                         if (listPoints.Count > 0)
@@ -714,8 +697,7 @@ namespace Dravora
                                             {
                                                 if ((i < (listPoints.Count - 1)))
                                                 {
-                                                    XYZ ispt = listPoints[i];
-                                                    points.Add(ispt);
+                                                    points.Add(listPoints[i]);
                                                 }
                                             }
 
@@ -731,10 +713,6 @@ namespace Dravora
 
                                     if (marc.GeometryCurve.IsBound == true)
                                     {
-                                        XYZ pt0 = marc.GeometryCurve.GetEndPoint(0);
-                                        XYZ pt1 = marc.GeometryCurve.GetEndPoint(1);
-
-
                                         IList<XYZ> listPoints = marc.GeometryCurve.Tessellate();
 
                                         if (listPoints.Count > 0)
@@ -772,8 +750,7 @@ namespace Dravora
                                             {
                                                 if ((i < (listPoints.Count - 1)))
                                                 {
-                                                    XYZ ispt = listPoints[i];
-                                                    points.Add(ispt);
+                                                    points.Add(listPoints[i]);
                                                 }
                                             }
 

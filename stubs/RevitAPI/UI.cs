@@ -16,11 +16,6 @@ namespace Autodesk.Revit.Attributes
     }
 }
 
-namespace Autodesk.Revit.ApplicationServices
-{
-    public class Application { }
-}
-
 namespace Autodesk.Revit.UI
 {
     public enum Result { Succeeded, Failed }
@@ -47,7 +42,6 @@ namespace Autodesk.Revit.UI
     {
         public UIApplication(UIDocument activeUIDocument) { ActiveUIDocument = activeUIDocument; }
         public UIDocument ActiveUIDocument { get; }
-        public Autodesk.Revit.ApplicationServices.Application Application { get; } = new Autodesk.Revit.ApplicationServices.Application();
     }
 
     public class ExternalCommandData

@@ -52,7 +52,7 @@ namespace Dravora
             btnMainData.SetContextualHelp( ch );
             // When the button is pressed, Revit resolves the class name Dravora.SolriBex inside
             // this assembly. Renaming or moving that command class breaks the button.
-            PushButton btnMain = ribbonPanel.AddItem( btnMainData ) as PushButton;
+            ribbonPanel.AddItem( btnMainData );
             return Result.Succeeded;
         }
     }

@@ -85,11 +85,9 @@ namespace Autodesk.Revit.UI
 
     public class RibbonItem { }
 
-    public class PushButton : RibbonItem { }
-
     public class RibbonPanel
     {
-        public RibbonItem AddItem(RibbonItemData item) => new PushButton();
+        public RibbonItem AddItem(RibbonItemData item) => new RibbonItem();
     }
 
     public class UIControlledApplication

@@ -260,13 +260,13 @@ namespace Dravora
                         lineNum++;
                     }
 
-                    String nrufmsg = "curves";
+                    String curveNoun = "curves";
 
                     if (countUnbounded == 1)
-                        nrufmsg = "curve";
+                        curveNoun = "curve";
 
                     if (countUnbounded > 0)
-                        TaskDialog.Show("Unbounded Curves", "You have selected " + countUnbounded.ToString() + " unbounded " + nrufmsg + " (unbounded = closed loop)." + System.Environment.NewLine + "Tool does not support that kind of curves and will ignore them." + System.Environment.NewLine + "To use them, please divide such unbounded curves into 2 or more curves using Revit Modify tab > Split Element tool.");
+                        TaskDialog.Show("Unbounded Curves", "You have selected " + countUnbounded.ToString() + " unbounded " + curveNoun + " (unbounded = closed loop)." + System.Environment.NewLine + "Tool does not support that kind of curves and will ignore them." + System.Environment.NewLine + "To use them, please divide such unbounded curves into 2 or more curves using Revit Modify tab > Split Element tool.");
 
                     // If every selected curve is a loop, nothing could be divided, so the command
                     // stops.
@@ -600,11 +600,11 @@ namespace Dravora
 
                                 if (e is ModelNurbSpline)
                                 {
-                                    ModelNurbSpline marc = e as ModelNurbSpline;
+                                    ModelNurbSpline spline = e as ModelNurbSpline;
 
-                                    if (marc.GeometryCurve.IsBound == true)
+                                    if (spline.GeometryCurve.IsBound == true)
                                     {
-                                        IList<XYZ> listPoints = marc.GeometryCurve.Tessellate();
+                                        IList<XYZ> listPoints = spline.GeometryCurve.Tessellate();
 
                                         if (listPoints.Count > 0)
                                         {
@@ -613,7 +613,7 @@ namespace Dravora
                                             if (form.rbtByDistance.Checked == true)
                                             {//Create points based on distance not Number Of Points
                                                 //By Distance
-                                                numberOfdivisions = (int)(Math.Truncate(marc.GeometryCurve.Length / divideByDistance));
+                                                numberOfdivisions = (int)(Math.Truncate(spline.GeometryCurve.Length / divideByDistance));
                                                 numberOfdivisions++;
                                             }
 
@@ -655,11 +655,11 @@ namespace Dravora
 
                                 if (e is ModelEllipse)
                                 {
-                                    ModelEllipse marc = e as ModelEllipse;
+                                    ModelEllipse ellipse = e as ModelEllipse;
 
-                                    if (marc.GeometryCurve.IsBound == true)
+                                    if (ellipse.GeometryCurve.IsBound == true)
                                     {
-                                        IList<XYZ> listPoints = marc.GeometryCurve.Tessellate();
+                                        IList<XYZ> listPoints = ellipse.GeometryCurve.Tessellate();
 
                                         if (listPoints.Count > 0)
                                         {
@@ -668,7 +668,7 @@ namespace Dravora
                                             if (form.rbtByDistance.Checked == true)
                                             {//Create points based on distance not Number Of Points
                                                 //By Distance
-                                                numberOfdivisions = (int)(Math.Truncate(marc.GeometryCurve.Length / divideByDistance));
+                                                numberOfdivisions = (int)(Math.Truncate(ellipse.GeometryCurve.Length / divideByDistance));
                                                 numberOfdivisions++;
                                             }
 
@@ -709,11 +709,11 @@ namespace Dravora
 
                                 if (e is ModelCurve)
                                 {
-                                    ModelCurve marc = e as ModelCurve;
+                                    ModelCurve curve = e as ModelCurve;
 
-                                    if (marc.GeometryCurve.IsBound == true)
+                                    if (curve.GeometryCurve.IsBound == true)
                                     {
-                                        IList<XYZ> listPoints = marc.GeometryCurve.Tessellate();
+                                        IList<XYZ> listPoints = curve.GeometryCurve.Tessellate();
 
                                         if (listPoints.Count > 0)
                                         {
@@ -721,7 +721,7 @@ namespace Dravora
                                             if (form.rbtByDistance.Checked == true)
                                             {//Create points based on distance not Number Of Points
                                                 //By Distance
-                                                numberOfdivisions = (int)(Math.Truncate(marc.GeometryCurve.Length / divideByDistance));
+                                                numberOfdivisions = (int)(Math.Truncate(curve.GeometryCurve.Length / divideByDistance));
                                                 numberOfdivisions++;
                                             }
 
@@ -859,7 +859,7 @@ namespace Dravora
             try
             {
 
-                string textFromTxt = "";
+                string csvText = "";
                 string delimiter = ",";
 
                 string mytitle = doc.Title.Trim();
@@ -889,7 +889,7 @@ namespace Dravora
 
                     // Invariant culture keeps a decimal point, so the comma delimiter is never
                     // confused with a decimal comma.
-                    textFromTxt = textFromTxt + mX.ToString(CultureInfo.InvariantCulture) + delimiter + mY.ToString(CultureInfo.InvariantCulture) + delimiter + mZ.ToString(CultureInfo.InvariantCulture) + Environment.NewLine;
+                    csvText = csvText + mX.ToString(CultureInfo.InvariantCulture) + delimiter + mY.ToString(CultureInfo.InvariantCulture) + delimiter + mZ.ToString(CultureInfo.InvariantCulture) + Environment.NewLine;
 
                 }
 
@@ -903,7 +903,7 @@ namespace Dravora
 
                 if (!File.Exists(fullPath))
                 {
-                    File.WriteAllText(fullPath, textFromTxt);
+                    File.WriteAllText(fullPath, csvText);
                 }
 
                 form.btnSaveAs.Enabled = false;

@@ -43,7 +43,7 @@ namespace Dravora
         #region UI Data Members
 
         private IList<Reference> refLines;
-        private const int maxNumOfDivisions = 1000;
+        internal const int maxNumOfDivisions = 1000;
 
         frmTopoShaper form;
 

@@ -91,7 +91,7 @@ namespace Dravora
             // numNumberOfPoints
             // 
             this.numNumberOfPoints.Location = new System.Drawing.Point(190, 86);
-            this.numNumberOfPoints.Maximum = new decimal(new int[] { 1000, 0, 0, 0 });
+            this.numNumberOfPoints.Maximum = SolriBex.maxNumOfDivisions;
             this.numNumberOfPoints.Minimum = new decimal(new int[] { 2, 0, 0, 0 });
             this.numNumberOfPoints.Size = new System.Drawing.Size(110, 22);
             this.numNumberOfPoints.Value = new decimal(new int[] { 10, 0, 0, 0 });

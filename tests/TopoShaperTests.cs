@@ -13,14 +13,14 @@ using Dravora;
 using Xunit;
 
 /// <summary>
-/// Each job runs through the host runner as it runs a model: picks come from standard input,
+/// Each test runs the command through the host runner on a model: picks come from standard input,
 /// dialogs go to standard output, and the real frmTopoShaper is driven while it is shown.
 /// </summary>
-public class JobTests : IDisposable
+public class TopoShaperTests : IDisposable
 {
     readonly string dir = Path.Combine(Path.GetTempPath(), "solribex-" + Guid.NewGuid().ToString("N"));
 
-    public JobTests()
+    public TopoShaperTests()
     {
         Directory.CreateDirectory(dir);
         Dravora.Properties.Settings.Default.Reset();

@@ -23,6 +23,8 @@ public class TopoShaperTests : IDisposable
     public TopoShaperTests()
     {
         Directory.CreateDirectory(dir);
+        // Mono's Reset only resets values already loaded, so the stored ones are read first.
+        _ = Dravora.Properties.Settings.Default.Distance;
         Dravora.Properties.Settings.Default.Reset();
     }
 

@@ -499,7 +499,7 @@ namespace Dravora
 
 
                                     // At least two points keeps both endpoints and keeps the
-                                    // divisor below above zero.
+                                    // divisor below (numberOfdivisions - 1) above zero.
                                     if (numberOfdivisions < 2)
                                         numberOfdivisions = 2;
                                     
